@@ -1,0 +1,7 @@
+public enum LlamaType
+{
+    /// <summary>
+    /// Both llama subclasses set NORMAL; this is the only value.
+    /// </summary>
+    NORMAL = 0
+};
