@@ -43,8 +43,7 @@ public class GameController : MonoBehaviour {
         actionCount = 0;
         failureCount = 0;
 
-        // The animator is fetched once here, so a later SelectLlama change keeps animating the
-        // first llama.
+        // SelectLlama fetches the animator again for the chosen llama.
         anim = llamas[selectedLlama].llama.GetComponent<Animator>();
 
         difficulty = 1;
@@ -111,7 +110,7 @@ public class GameController : MonoBehaviour {
 
         if (llamas[selectedLlama].IsLlamaHappy())
         {
-            if (difficulty <= maxDifficulty)
+            if (difficulty < maxDifficulty)
             {
                 difficulty++;
                 llamas[selectedLlama].ResetHappiness();
@@ -122,7 +121,7 @@ public class GameController : MonoBehaviour {
             }
             else
             {
-                //you win
+                Debug.Log("You win! Difficulty: " + difficulty + "; Happiness: " + llamas[selectedLlama].GetHappiness());
             }
         }
         
@@ -157,5 +156,9 @@ public class GameController : MonoBehaviour {
     public void SelectLlama(int index)
     {
         selectedLlama = index;
+        actionCount = 0;
+        anim = llamas[selectedLlama].llama.GetComponent<Animator>();
+        llamas[selectedLlama].PlayDifficulty(difficulty);
+        ac.Talk(selectedLlama);
     }
 }
