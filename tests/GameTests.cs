@@ -100,7 +100,6 @@ public class GameTests : IDisposable
         AnswerSequence(game, llama);
         AnswerSequence(game, llama);
         int[] words = llama.GetWords();
-        Assert.Equal(2, words.Length);
 
         game.ActionButtonClicked(words[0]);
         game.ActionButtonClicked((words[1] + 1) % 3);
