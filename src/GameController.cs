@@ -99,8 +99,8 @@ public class GameController : MonoBehaviour {
         if (actionCount >= difficulty)
         {
             llamas[selectedLlama].IncreaseHappiness();
-            // A completed sequence is regenerated at once, so the next clicks check against new
-            // words even before they are spoken.
+            // A completed sequence is regenerated at once; clicks are ignored until the wait below
+            // ends and it is spoken.
             llamas[selectedLlama].PlayDifficulty(difficulty);
         }
         else
@@ -140,6 +140,11 @@ public class GameController : MonoBehaviour {
     public void ActionButtonClicked(int actionNumber)
     {
         Debug.Log("actionNumber: " + actionNumber + "; actionCount: " + actionCount);
+        // After a completed sequence actionCount stays at its length until the next is spoken.
+        if (actionCount >= llamas[selectedLlama].NumberOfSolutions())
+        {
+            return;
+        }
         if (llamas[selectedLlama].IsActionCorrect(actionNumber, actionCount))
         {
             //Animate Happy

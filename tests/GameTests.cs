@@ -85,6 +85,7 @@ public class GameTests : IDisposable
         Output();
 
         game.ActionButtonClicked(llama.GetWords()[0]);
+        game.ActionButtonClicked(llama.GetWords()[0]);
         Assert.Equal(1, llama.GetHappiness());
         Assert.DoesNotContain("talking", Output());
 
