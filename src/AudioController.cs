@@ -28,7 +28,7 @@ public class AudioController : MonoBehaviour
 
         System.Random _random = new System.Random();
 
-        AudioClip myGO;
+        AudioClip swap;
 
         int n = aList.Count;
         for (int i = 0; i < n; i++)
@@ -36,9 +36,9 @@ public class AudioController : MonoBehaviour
             // NextDouble returns a random number between 0 and 1.
             // ... It is equivalent to Math.random() in Java.
             int r = i + (int)(_random.NextDouble() * (n - i));
-            myGO = aList[r];
+            swap = aList[r];
             aList[r] = aList[i];
-            aList[i] = myGO;
+            aList[i] = swap;
         }
 
         // The list is shuffled in place; the return value is the same list passed in.

@@ -64,8 +64,7 @@ public class GameController : MonoBehaviour {
 
     int PickLlamaIndex()
     {
-        int lla = Random.Range(0, llamas.Length);
-        return lla;
+        return Random.Range(0, llamas.Length);
     }
 
     IEnumerator WaitForFailure()
